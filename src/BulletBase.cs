@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BulletBase : MonoBehaviour {
+
+	public int damage;
+	public bool isSwatBullet;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarDamageController : MonoBehaviour {
+
+	public bool isDriving;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CoinBase : MonoBehaviour {
+
+	public int coinAmount;
+}

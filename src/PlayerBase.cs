@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerBase : MonoBehaviour {
+
+	public TouchController Joystick;
+}
