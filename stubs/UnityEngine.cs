@@ -269,13 +269,11 @@ public static class Engine {
 		return g;
 	}
 
-	/// <summary>One frame: Start, Update, coroutines, movement, triggers; a level asked for is loaded at its end. True when one was.</summary>
+	/// <summary>One frame, in Unity's order: Start, movement and triggers, Update, coroutines; a level asked for is loaded at its end. True when one was.</summary>
 	public static bool Step (float dt) {
 		time += dt;
 		var scripts = Live<MonoBehaviour> ().Where (b => b.enabled).ToList ();
 		foreach (var b in scripts.Where (b => !b.started)) { b.started = true; Send (b, "Start"); }
-		foreach (var b in scripts) if (b.gameObject.live) Send (b, "Update");
-		foreach (var r in routines.ToList ()) if (time + 1e-6 >= r.wake) Resume (r);
 		foreach (var rb in Live<Rigidbody> ()) {
 			rb.velocity = rb.velocity + rb.force * (dt / rb.mass);
 			rb.force = default;
@@ -290,6 +288,8 @@ public static class Engine {
 					foreach (var b in cs [j].gameObject.components.OfType<MonoBehaviour> ()) Send (b, "OnTriggerEnter", cs [i]);
 				}
 		touching = now;
+		foreach (var b in scripts) if (b.gameObject.live) Send (b, "Update");
+		foreach (var r in routines.ToList ()) if (time + 1e-6 >= r.wake) Resume (r);
 		keys.Clear ();
 		if (pendingLevel == null) return false;
 		LoadLevel (pendingLevel);
