@@ -129,7 +129,7 @@ public static class Game {
 		var car = Make ("Car", null, 10, 0, 0);
 		Add<RCCCarControllerV2> (car).enabled = false;
 		Add<CarDamageController> (car);
-		var trigger = Make ("CarTrigger", car.transform);
+		var trigger = Make ("CarTrigger", car.transform, 0, 1, 0);
 		trigger.tag = "Car";
 		Add<CarMeshTrigger> (trigger, new Vector3 (2, 2, 4)).car = car;
 		var coin = Make ("Coin", null, 5, 0, 0);

@@ -106,7 +106,12 @@ public class Transform : Component {
 	}
 	public Quaternion rotation {
 		get { return p == null ? localRotation : p.rotation * localRotation; }
-		set { localRotation = p == null ? value : Quaternion.Inverse (p.rotation) * value; }
+		set {
+			// Unity keeps rotations unit length.
+			float n = MathF.Sqrt (value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w);
+			value = new Quaternion (value.x / n, value.y / n, value.z / n, value.w / n);
+			localRotation = p == null ? value : Quaternion.Inverse (p.rotation) * value;
+		}
 	}
 	public Vector3 forward => rotation * Vector3.forward;
 	public Vector3 TransformDirection (Vector3 direction) { return rotation * direction; }
