@@ -147,7 +147,7 @@ public static class Game {
 		var weapon = Add<SwatWeaponType> (swat, new Vector3 (1, 2, 1));
 		Add<AudioSource> (swat);
 		weapon.preBullet = Engine.Prefab (bullet);
-		weapon.firePoint = Make ("FirePoint", swat.transform, 0, 1, 1);
+		weapon.firePoint = Make ("FirePoint", swat.transform, 0, 1, 0.3f);
 		weapon.shotSound = new AudioClip { name = "shot" };
 		weapon.fireRate = 0.5f;
 		weapon.damage = 10;
