@@ -23,7 +23,8 @@ public static class Game {
 	}
 
 	public static string Run (string line) {
-		var w = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
+		line = line.Trim ();
+		var w = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		int dot = line.LastIndexOf ('.');
 		if (w.Length == 2 && w [0] == "press" && Enum.TryParse (w [1], out KeyCode key)) Engine.keys.Add (key);
 		else if (w.Length == 2 && w [0] == "wait" && float.TryParse (w [1], out float s)) {
@@ -31,8 +32,8 @@ public static class Game {
 		} else if (w.Length == 5 && w [0] == "move" && GameObject.Find (w [1]) is GameObject o
 			&& float.TryParse (w [2], out float x) && float.TryParse (w [3], out float y) && float.TryParse (w [4], out float z))
 			o.transform.position = new Vector3 (x, y, z);
-		else if (w.Length == 1 && dot > 0 && GameObject.Find (line.Trim ().Substring (0, dot)) is GameObject g
-			&& Call (g, line.Trim ().Substring (dot + 1))) {
+		else if (w.Length == 1 && dot > 0 && GameObject.Find (line.Substring (0, dot)) is GameObject g
+			&& Call (g, line.Substring (dot + 1))) {
 		} else return Usage;
 		Step ();
 		return Show ();

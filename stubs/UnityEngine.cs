@@ -229,7 +229,7 @@ public static class Engine {
 
 	public static readonly Dictionary<string, Action> levels = new Dictionary<string, Action> ();
 	public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode> ();
-	public static double time;
+	internal static double time;
 	internal static List<GameObject> objects = new List<GameObject> ();
 	internal static string pendingLevel;
 	static List<Routine> routines = new List<Routine> ();
