@@ -100,7 +100,6 @@ public static class Game {
 	}
 
 	static void Level () {
-		var one = new Vector3 (1, 1, 1);
 		var player = Make ("Player");
 		player.tag = "Player";
 		var boss = Add<TheBossController> (player, new Vector3 (1, 2, 1));
@@ -135,7 +134,7 @@ public static class Game {
 		Add<CarMeshTrigger> (trigger, new Vector3 (2, 2, 4)).car = car;
 		var coin = Make ("Coin", null, 5, 0, 0);
 		coin.tag = "Coin";
-		Add<CoinBase> (coin, one).coinAmount = 1000;
+		Add<CoinBase> (coin, new Vector3 (1, 1, 1)).coinAmount = 1000;
 		var pack = Make ("HealthPack", null, -5, 0, 0);
 		pack.tag = "HealthPack";
 		pack.AddComponent<Collider> ();

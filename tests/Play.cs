@@ -19,4 +19,11 @@ public abstract class Play : IDisposable {
 	public void Dispose () { File.Delete (EncryptedPlayerPrefs.path); }
 
 	protected static T Script<T> () { return Engine.Live<T> ().First (); }
+
+	/// <summary>From the menu into the Game level, with the player's saved health.</summary>
+	protected static string StartGame (float health = 100) {
+		Game.Begin ();
+		EncryptedPlayerPrefs.SetFloat ("playerHealth", health);
+		return Game.Run ("Menu.btnPlayStory");
+	}
 }

@@ -7,12 +7,6 @@ public class PlayerTests : Play {
 	static TouchController Joystick => Script<PlayerBase> ().Joystick;
 	static GameObject Car => GameObject.Find ("Car");
 
-	static string Start (float health = 100) {
-		Game.Begin ();
-		EncryptedPlayerPrefs.SetFloat ("playerHealth", health);
-		return Game.Run ("Menu.btnPlayStory");
-	}
-
 	static void Enter () {
 		Game.Run ("move Car 0 0 3");
 		Game.Run ("press F");
@@ -29,7 +23,7 @@ public class PlayerTests : Play {
 
 	[Fact]
 	public void PickupsAddGoldAndHealAHurtPlayer () {
-		Start ();
+		StartGame ();
 		Assert.Contains ("txtCurrentGold: 1000\n", Game.Run ("move Player 5 0 0"));
 		Assert.Null (GameObject.Find ("Coin"));
 		Assert.Equal (1000, EncryptedPlayerPrefs.GetInt ("goldCount"));
@@ -46,7 +40,7 @@ public class PlayerTests : Play {
 
 	[Fact]
 	public void DeathHidesTheJoystickThenShowsAnAdAndGameOver () {
-		Start (125);
+		StartGame (125);
 		Boss.TakeDamage (75);
 		Assert.Contains ("health bar: 0.4\n", Game.Run ("wait 0"));
 		var boss = Boss;
@@ -65,7 +59,7 @@ public class PlayerTests : Play {
 
 	[Fact]
 	public void FEntersTheCarAhead () {
-		Start ();
+		StartGame ();
 		Assert.DoesNotContain ("enter car button", Game.Run ("move Car 0 0 7"));
 		Assert.Contains ("enter car button", Game.Run ("move Car 0 0 3"));
 		var camera = Script<SimpleRpgCamera> ();
@@ -82,7 +76,7 @@ public class PlayerTests : Play {
 
 	[Fact]
 	public void LeavingShowsThePlayerWhereTheCarWent () {
-		Start ();
+		StartGame ();
 		Enter ();
 		Car.transform.rotation = new Quaternion (0.36f, 0.48f, 0.48f, 0.64f);
 		Game.Run ("move Car 10 0 0");
@@ -106,7 +100,7 @@ public class PlayerTests : Play {
 
 	[Fact]
 	public void EscapeRestartsTheLevel () {
-		Start ();
+		StartGame ();
 		Game.Run ("move Player 5 0 0");
 		Boss.TakeDamage (30);
 		Assert.Contains ("health bar: 1\n", Game.Run ("press Escape"));

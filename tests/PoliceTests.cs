@@ -7,21 +7,16 @@ public class PoliceTests : Play {
 	static SwatCar[] Vans => Engine.Live<SwatCar> ().ToArray ();
 	static SwatWeaponType[] Shooters => Engine.Live<SwatWeaponType> ().OrderBy (s => s.transform.position.z).ToArray ();
 
-	static void Start () {
-		Game.Begin ();
-		Game.Run ("Menu.btnPlayStory");
-	}
-
 	// Both vans, the first unloaded in front of the player: its shooters at 12 and 18 units, facing it.
 	static void Unload () {
-		Start ();
+		StartGame ();
 		Game.Run ("wait 21");
 		Game.Run ("move SwatCar 0 0 15");
 	}
 
 	[Fact]
 	public void VansComeOneAtATimeUpToTheMaximum () {
-		Start ();
+		StartGame ();
 		Assert.Empty (Vans);
 		Game.Run ("wait 9.9");
 		Assert.Empty (Vans);
@@ -36,7 +31,7 @@ public class PoliceTests : Play {
 
 	[Fact]
 	public void AVanNearThePlayerStopsOnceAndUnloadsItsOwnShooters () {
-		Start ();
+		StartGame ();
 		Game.Run ("wait 21");
 		var (first, second) = (Vans [0], Vans [1]);
 		Game.Run ("move SwatCar 0 0 21");
