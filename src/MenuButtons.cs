@@ -218,12 +218,13 @@ public class MenuButtons : MonoBehaviour {
 
 	public void btnFireRate(){
 
-		if(EncryptedPlayerPrefs.GetInt ("goldCount") >= (EncryptedPlayerPrefs.GetInt ("fireRateLevel") * 1000) ){
+		// Level 15 is the last: a purchase there would bring the delay to zero.
+		if(EncryptedPlayerPrefs.GetInt ("goldCount") >= (EncryptedPlayerPrefs.GetInt ("fireRateLevel") * 1000) && EncryptedPlayerPrefs.GetInt ("fireRateLevel") < 15){
 			int goldCount = EncryptedPlayerPrefs.GetInt ("goldCount");
 			int level = EncryptedPlayerPrefs.GetInt("fireRateLevel");
 			EncryptedPlayerPrefs.SetInt("goldCount",goldCount - (EncryptedPlayerPrefs.GetInt ("fireRateLevel") * 1000));
-			// Each purchase lowers the delay by 0.02 from 0.3, so level 1 gives 0.28. Nothing caps
-			// it, so at level 15 and above the value reaches zero or goes negative.
+			// Each purchase lowers the delay by 0.02 from 0.3, so level 1 gives 0.28 and level 14,
+			// the last, gives 0.02.
 			EncryptedPlayerPrefs.SetFloat("fireRate",0.3f - (EncryptedPlayerPrefs.GetInt("fireRateLevel") * 0.02f));
 			EncryptedPlayerPrefs.SetInt("fireRateLevel",level + 1);
 			

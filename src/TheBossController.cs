@@ -47,6 +47,8 @@ public class TheBossController : MonoBehaviour {
 	}
 
 	public void TakeDamage(float amount){
+		// A dead player takes no more hits, so death and game over happen once.
+		if(isDead) return;
 		health -= amount;
 
 		if(health <= 0){

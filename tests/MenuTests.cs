@@ -34,6 +34,10 @@ public class MenuTests : Play {
 		Game.Run ("Menu.btnPlayerAttack");
 		Assert.Equal (bought, Shop ());
 		Assert.Equal (4499, EncryptedPlayerPrefs.GetInt ("goldCount"));
+		EncryptedPlayerPrefs.SetInt ("goldCount", 200000);
+		for (int i = 0; i < 15; i++) Game.Run ("Menu.btnFireRate");
+		Assert.Equal (200000 - 104000, EncryptedPlayerPrefs.GetInt ("goldCount"));
+		Assert.True (EncryptedPlayerPrefs.GetFloat ("fireRate") > 0.01f);
 	}
 
 	[Fact]

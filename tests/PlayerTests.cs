@@ -47,6 +47,7 @@ public class PlayerTests : Play {
 		boss.TakeDamage (50);
 		Assert.True (boss.anim.GetBool ("isDead"));
 		Assert.Null (GameObject.Find ("Joystick"));
+		boss.TakeDamage (10);
 		Game.Run ("wait 1.9");
 		Assert.DoesNotContain ("interstitial ad shows", console.ToString ());
 		Game.Run ("wait 0.1");
