@@ -13,7 +13,7 @@ public class TheBossController : MonoBehaviour {
 	public AudioClip coinCollect;
 	public AudioClip healthCollect;
 
-	private Vector3 healthBarPos;
+	private Vector3 healthBarScale;
 	private float startHealth;
 
 	public GameObject healthBar;
@@ -34,7 +34,7 @@ public class TheBossController : MonoBehaviour {
 		health = EncryptedPlayerPrefs.GetFloat ("playerHealth");
 		print (EncryptedPlayerPrefs.GetFloat ("playerHealth"));
 		startHealth = health;
-		healthBarPos = healthBar.transform.localScale;
+		healthBarScale = healthBar.transform.localScale;
 	
 		
 	}
@@ -65,8 +65,8 @@ public class TheBossController : MonoBehaviour {
 		}
 
 		// The bar width is the fraction of health left, so 50 of 125 gives a scale of 0.4.
-		healthBarPos.x = (health / startHealth);
-		healthBar.transform.localScale = healthBarPos;
+		healthBarScale.x = (health / startHealth);
+		healthBar.transform.localScale = healthBarScale;
 	}
 
 	void OnTriggerEnter(Collider col){
@@ -81,8 +81,8 @@ public class TheBossController : MonoBehaviour {
 			health = startHealth;
 			GetComponent<AudioSource>().PlayOneShot(healthCollect);
 			GameObject.Find("goldHudText").GetComponent<HUDText>().Add("Now, You are healthy..", Color.yellow, 1f);
-			healthBarPos.x = (health / startHealth);
-			healthBar.transform.localScale = healthBarPos;
+			healthBarScale.x = (health / startHealth);
+			healthBar.transform.localScale = healthBarScale;
 			Destroy(col.gameObject);
 		}
 	}
