@@ -154,22 +154,22 @@ public class MenuButtons : MonoBehaviour {
 	/// </summary>
 	public void nextCarColor(){
 
-		int colorCount = EncryptedPlayerPrefs.GetInt ("carColor");
+		int colorIndex = EncryptedPlayerPrefs.GetInt ("carColor");
 
-		if (colorCount < 3) {
-						EncryptedPlayerPrefs.SetInt ("carColor", colorCount + 1);
+		if (colorIndex < 3) {
+						EncryptedPlayerPrefs.SetInt ("carColor", colorIndex + 1);
 						carMesh.material = carColors [EncryptedPlayerPrefs.GetInt ("carColor")];
-			print (colorCount + 1);
+			print (colorIndex + 1);
 				}
 	}
 
 	public void prevCarColor(){
-		int colorCount = EncryptedPlayerPrefs.GetInt ("carColor");
+		int colorIndex = EncryptedPlayerPrefs.GetInt ("carColor");
 		
-		if (colorCount > 0) {
-			EncryptedPlayerPrefs.SetInt ("carColor", colorCount - 1);
+		if (colorIndex > 0) {
+			EncryptedPlayerPrefs.SetInt ("carColor", colorIndex - 1);
 			carMesh.material = carColors [EncryptedPlayerPrefs.GetInt ("carColor")];
-			print (colorCount - 1);
+			print (colorIndex - 1);
 		}
 	}
 
