@@ -95,7 +95,7 @@ public class TheBossController : MonoBehaviour {
 		yield return new WaitForSeconds (2);
 
 
-        SA_Singleton<UM_AdManager>.instance.StartInterstitialAd();
+        SA_Singleton<UM_AdManager>.Instance.StartInterstitialAd();
 
 
 		yield return new WaitForSeconds (3);

@@ -4,7 +4,6 @@ using UnityEngine;
 public class SA_Singleton<T> : MonoBehaviour where T : new() {
 	static T one;
 	public static T Instance => one ??= new T ();
-	public static T instance => Instance;
 }
 
 public class UM_AdManager : SA_Singleton<UM_AdManager> {
